@@ -9,86 +9,86 @@ namespace FPMXlClientCli
       /// Keeps the native facade the host hands over, for every ManagedFacade to reach.
       /// </summary>
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool Initialize ( IntPtr facadePtr )
+      public virtual bool Initialize ( IntPtr facadePtr )
       {
          CliCppWrapper.setNativeFacade (facadePtr);
          return facadePtr != IntPtr.Zero;
       }
 
-      public virtual unsafe void Shutdown ()
+      public virtual void Shutdown ()
       {
          CliCppWrapper.setNativeFacade (IntPtr.Zero);
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetStoreEPMOlapMemberIDs ()
+      public virtual bool GetStoreEPMOlapMemberIDs ()
       {
          return CliCppWrapper.getStoreEPMOlapMemberIDs (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void SetStoreEPMOlapMemberIDs ([MarshalAs(UnmanagedType.U1)] bool storeEPMOlapMemberIDs)
+      public virtual void SetStoreEPMOlapMemberIDs ([MarshalAs(UnmanagedType.U1)] bool storeEPMOlapMemberIDs)
       {
          CliCppWrapper.setStoreEPMOlapMemberIDs (CliCppWrapper.getNativeFacade (), storeEPMOlapMemberIDs);
       }
 
-      public virtual unsafe void ClearIDMap ()
+      public virtual void ClearIDMap ()
       {
          CliCppWrapper.clearIDMap (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void BeginPopulatingCache ([MarshalAs(UnmanagedType.U1)] bool clearCache, string activeSheetName )
+      public virtual void BeginPopulatingCache ([MarshalAs(UnmanagedType.U1)] bool clearCache, string activeSheetName )
       {
          CliCppWrapper.beginPopulatingCache (CliCppWrapper.getNativeFacade (), clearCache, activeSheetName);
       }
 
-      public virtual unsafe void EndPopulatingCache ()
+      public virtual void EndPopulatingCache ()
       {
          CliCppWrapper.endPopulatingCache (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe int UpdateCache (object [,] values)
+      public virtual int UpdateCache (object [,] values)
       {
          return CliCppWrapper.updateCache (CliCppWrapper.getNativeFacade (), values);
       }
 
-      public virtual unsafe void ClearCache ()
+      public virtual void ClearCache ()
       {
          CliCppWrapper.clearCache (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void ClearEVPROCache ()
+      public virtual void ClearEVPROCache ()
       {
          CliCppWrapper.clearEVPROCache (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void ClearEVPROCacheForSpecificConnection ( string connectionString )
+      public virtual void ClearEVPROCacheForSpecificConnection ( string connectionString )
       {
          CliCppWrapper.clearEVPROCacheForSpecificConnection (CliCppWrapper.getNativeFacade (), connectionString);
       }
 
-      public virtual unsafe string [,] GetBlockInfos (string [] funcNames)
+      public virtual string [,] GetBlockInfos (string [] funcNames)
       {
          return CliCppWrapper.getBlockInfos (CliCppWrapper.getNativeFacade (), funcNames);
       }
 
-      public virtual unsafe object [,] GetBlock ( string function, string sheetName, string connName )
+      public virtual object [,] GetBlock ( string function, string sheetName, string connName )
       {
          return CliCppWrapper.getBlock (CliCppWrapper.getNativeFacade (), function, sheetName, connName);
       }
 
-      public virtual unsafe object [,] GetConnectionsName ()
+      public virtual object [,] GetConnectionsName ()
       {
          return CliCppWrapper.getConnectionsName (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe int EPMSelectRange ( int nbRef, string param1, string param2, string param3, string param4,
+      public virtual int EPMSelectRange ( int nbRef, string param1, string param2, string param3, string param4,
             string param5, string param6, string param7 )
       {
          return CliCppWrapper.epmSelectRange (CliCppWrapper.getNativeFacade (), nbRef,
             new [] { param1, param2, param3, param4, param5, param6, param7 });
       }
 
-      public virtual unsafe int RegisterEPMXllFn ( string fnName, string signature, string @params, string category, string fnDesc,
+      public virtual int RegisterEPMXllFn ( string fnName, string signature, string @params, string category, string fnDesc,
             string paramDesc1, string paramDesc2, string paramDesc3, string paramDesc4,
             string paramDesc5, string paramDesc6, string paramDesc7, string paramDesc8,
             string paramDesc9, string paramDesc10, string paramDesc11, string paramDesc12,

@@ -18,7 +18,7 @@ namespace FPMXlClientCli
       /// when called through the class rather than the interface.
       /// </summary>
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetIgnoreComments()
+      public virtual bool GetIgnoreComments()
       {
          // The native facade is fetched fresh on every call, so getters and setters always act on
          // whatever object the wrapper currently returns.
@@ -29,106 +29,106 @@ namespace FPMXlClientCli
       /// Each setter writes the flag straight to the native side; nothing is cached here, so a
       /// later getter reflects the native value.
       /// </summary>
-      public virtual unsafe void SetIgnoreComments([MarshalAs(UnmanagedType.U1)] bool ignoreComments)
+      public virtual void SetIgnoreComments([MarshalAs(UnmanagedType.U1)] bool ignoreComments)
       {
          CliCppWrapper.setIgnoreComments (CliCppWrapper.getNativeFacade (), ignoreComments);
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetCommentFunctionCalled()
+      public virtual bool GetCommentFunctionCalled()
       {
          return CliCppWrapper.getCommentFunctionCalled (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void SetCommentFunctionCalled([MarshalAs(UnmanagedType.U1)] bool commentFunctionCalled)
+      public virtual void SetCommentFunctionCalled([MarshalAs(UnmanagedType.U1)] bool commentFunctionCalled)
       {
          CliCppWrapper.setCommentFunctionCalled (CliCppWrapper.getNativeFacade (), commentFunctionCalled);
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetCommentSendFunctionCalled()
+      public virtual bool GetCommentSendFunctionCalled()
       {
          return CliCppWrapper.getCommentSendFunctionCalled (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void SetCommentSendFunctionCalled([MarshalAs(UnmanagedType.U1)] bool commentSendFunctionCalled)
+      public virtual void SetCommentSendFunctionCalled([MarshalAs(UnmanagedType.U1)] bool commentSendFunctionCalled)
       {
          CliCppWrapper.setCommentSendFunctionCalled (CliCppWrapper.getNativeFacade (), commentSendFunctionCalled);
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetGatherCommentsToSubmit()
+      public virtual bool GetGatherCommentsToSubmit()
       {
          return CliCppWrapper.getGatherCommentsToSubmit (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void SetGatherCommentsToSubmit([MarshalAs(UnmanagedType.U1)] bool gatherCommentsToSubmit)
+      public virtual void SetGatherCommentsToSubmit([MarshalAs(UnmanagedType.U1)] bool gatherCommentsToSubmit)
       {
          CliCppWrapper.setGatherCommentsToSubmit (CliCppWrapper.getNativeFacade (), gatherCommentsToSubmit);
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetStopCachingSaveComments()
+      public virtual bool GetStopCachingSaveComments()
       {
          return CliCppWrapper.getStopCachingSaveComments (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void SetStopCachingSaveComments([MarshalAs(UnmanagedType.U1)] bool stopCachingSaveComments)
+      public virtual void SetStopCachingSaveComments([MarshalAs(UnmanagedType.U1)] bool stopCachingSaveComments)
       {
          CliCppWrapper.setStopCachingSaveComments (CliCppWrapper.getNativeFacade (), stopCachingSaveComments);
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetIgnoreData()
+      public virtual bool GetIgnoreData()
       {
          return CliCppWrapper.getIgnoreData (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void SetIgnoreData([MarshalAs(UnmanagedType.U1)] bool ignoreData)
+      public virtual void SetIgnoreData([MarshalAs(UnmanagedType.U1)] bool ignoreData)
       {
          CliCppWrapper.setIgnoreData (CliCppWrapper.getNativeFacade (), ignoreData);
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetDataFunctionCalled()
+      public virtual bool GetDataFunctionCalled()
       {
          return CliCppWrapper.getDataFunctionCalled (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void SetDataFunctionCalled([MarshalAs(UnmanagedType.U1)] bool dataFunctionCalled)
+      public virtual void SetDataFunctionCalled([MarshalAs(UnmanagedType.U1)] bool dataFunctionCalled)
       {
          CliCppWrapper.setDataFunctionCalled (CliCppWrapper.getNativeFacade (), dataFunctionCalled);
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetDataSendFunctionCalled()
+      public virtual bool GetDataSendFunctionCalled()
       {
          return CliCppWrapper.getDataSendFunctionCalled (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void SetDataSendFunctionCalled([MarshalAs(UnmanagedType.U1)] bool dataSendFunctionCalled)
+      public virtual void SetDataSendFunctionCalled([MarshalAs(UnmanagedType.U1)] bool dataSendFunctionCalled)
       {
          CliCppWrapper.setDataSendFunctionCalled (CliCppWrapper.getNativeFacade (), dataSendFunctionCalled);
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetGatherDataToSubmit()
+      public virtual bool GetGatherDataToSubmit()
       {
          return CliCppWrapper.getGatherDataToSubmit (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void SetGatherDataToSubmit([MarshalAs(UnmanagedType.U1)] bool gatherDataToSubmit)
+      public virtual void SetGatherDataToSubmit([MarshalAs(UnmanagedType.U1)] bool gatherDataToSubmit)
       {
          CliCppWrapper.setGatherDataToSubmit (CliCppWrapper.getNativeFacade (), gatherDataToSubmit);
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetGatherConnections()
+      public virtual bool GetGatherConnections()
       {
          return CliCppWrapper.getGatherConnections (CliCppWrapper.getNativeFacade ());
       }
 
-      public virtual unsafe void SetGatherConnections ([MarshalAs(UnmanagedType.U1)] bool gatherConnections)
+      public virtual void SetGatherConnections ([MarshalAs(UnmanagedType.U1)] bool gatherConnections)
       {
          CliCppWrapper.setGatherConnections (CliCppWrapper.getNativeFacade (), gatherConnections);
       }
@@ -137,7 +137,7 @@ namespace FPMXlClientCli
       /// Reports the native cache state, which is set through SetCacheDeactivated.
       /// </summary>
       [return: MarshalAs(UnmanagedType.U1)]
-      public virtual unsafe bool GetCacheDeactivated()
+      public virtual bool GetCacheDeactivated()
       {
          return CliCppWrapper.getCacheDeactivated (CliCppWrapper.getNativeFacade ());
       }
@@ -145,7 +145,7 @@ namespace FPMXlClientCli
       /// <summary>
       /// Takes deactivateCache, so passing true turns the cache off rather than on.
       /// </summary>
-      public virtual unsafe void SetCacheDeactivated ([MarshalAs(UnmanagedType.U1)] bool deactivateCache)
+      public virtual void SetCacheDeactivated ([MarshalAs(UnmanagedType.U1)] bool deactivateCache)
       {
          CliCppWrapper.setCacheDeactivated (CliCppWrapper.getNativeFacade (), deactivateCache);
       }
